@@ -1,0 +1,6 @@
+namespace ZenroNo {
+
+    public delegate void FaceUserFormAcceptEvent();
+    public delegate void FaceUserFormCancelEvent();
+
+}
