@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Diagnostics;
 
-using ObroTor.XF;
 
 namespace ObroTor.PicasaLib
 {
