@@ -466,7 +466,7 @@ namespace ObroTor.PicasaLib
         {
           foreach (string folder in Directory.GetDirectories(fileOrDir))
           {
-            List<PicasaIniEntry> children = PicasaIniEntry.GetEntries(Path.Combine(fileOrDir, folder), recursive);
+            List<PicasaIniEntry> children = PicasaIniEntry.GetEntries(folder, recursive);
             entries.AddRange(children);
           }
         }
