@@ -86,7 +86,7 @@ namespace ZenroNo.Tests
         /// <summary>
         /// Runs action on the first open dialog of type T once it is shown (from inside its ShowDialog).
         /// </summary>
-        public static void OnDialog<T>(Action<T> action) where T : Form
+        public static void OnDialog<T>(Action<T> action, string typeName = null) where T : Form
         {
             Timer timer = new Timer();
             timer.Interval = 50;
@@ -94,7 +94,7 @@ namespace ZenroNo.Tests
             {
                 foreach (Form form in Application.OpenForms)
                 {
-                    if (form is T && form.Visible)
+                    if (form is T && form.Visible && (typeName == null || form.GetType().Name == typeName))
                     {
                         timer.Stop();
                         timer.Dispose();
@@ -104,6 +104,42 @@ namespace ZenroNo.Tests
                 }
             };
             timer.Start();
+        }
+
+        /// <summary>
+        /// Answers the next message box with OK.
+        /// </summary>
+        public static void OnMessageBox()
+        {
+            OnDialog<Form>(box => box.DialogResult = DialogResult.OK, "MessageBoxForm");
+        }
+
+        /// <summary>
+        /// Calls a method that is not public (an event handler of a window, a protected mouse handler).
+        /// </summary>
+        public static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null,
+                Array.ConvertAll(args, a => a.GetType()), null).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// Marks a face on the PicBox with the mouse and gives it a name in the FaceUserForm.
+        /// </summary>
+        public static FaceUserForm Mark(PicBox picBox, Rectangle rect, string name)
+        {
+            Call(picBox, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, rect.X, rect.Y, 0));
+            Call(picBox, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, rect.Right, rect.Bottom, 0));
+            Call(picBox, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, rect.Right, rect.Bottom, 0));
+            FaceUserForm fuf = null;
+            foreach (Form form in Application.OpenForms)
+            {
+                fuf = form as FaceUserForm ?? fuf;
+            }
+            Assert.True(fuf.Visible);
+            fuf.PersonName = name;
+            Find<Button>(fuf, "btnOK").PerformClick();
+            return fuf;
         }
 
         public static T Find<T>(Control root, string name) where T : Control
