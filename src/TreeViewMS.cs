@@ -13,6 +13,11 @@ namespace ZenroNo {
         private Dictionary<TreeNode, Color[]> nodeColors = new Dictionary<TreeNode, Color[]>();
         private TreeNode lastNode;
 
+        public TreeViewMS() {
+            // the selection is shown also when the tree has no focus, as the other selected nodes are
+            HideSelection = false;
+        }
+
         public TreeNode[] SelectedNodes {
             get {
                 // nodes removed from the tree are no longer selected
@@ -38,7 +43,8 @@ namespace ZenroNo {
 
         private void PaintNode(TreeNode node) {
             Color[] colors;
-            if (selectedNodes.Contains(node)) {
+            // the toolkit itself shows SelectedNode as selected
+            if (selectedNodes.Contains(node) && node != SelectedNode) {
                 node.ForeColor = SystemColors.HighlightText;
                 node.BackColor = SystemColors.Highlight;
             } else if (nodeColors.TryGetValue(node, out colors)) {

@@ -19,9 +19,16 @@ namespace ZenroNo.Tests
         public const string AliceId = "8e62398ebda8c1a5";
         public const string CarolFaceId = "6c4b1c6e2f7c3b9e";
 
+        private static readonly string root = Path.Combine(Path.GetTempPath(), "zenrono-tests-" + Guid.NewGuid().ToString("N"));
+
+        static TestData()
+        {
+            AppDomain.CurrentDomain.DomainUnload += delegate { Directory.Delete(root, true); };
+        }
+
         public static string NewFolder()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "zenrono-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(root, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             return folder;
         }
