@@ -141,6 +141,20 @@ namespace ZenroNo.Tests
         }
 
         [Fact]
+        public void KeywordsSaveWritesTheKeywordFileOfTheOptions()
+        {
+            using (MainForm form = Start(TestData.Exiftool))
+            {
+                HkwManagerControl control = TestData.Find<HkwManagerControl>(form, "hkwManagerControl");
+                control.KeywordManager.RootNode.FindNode("Family").Add("Eve", HkwNodeType.Keyword);
+                control.NeedSaving = true;
+                Menu(form, "miKeywordsSave");
+                Assert.False(control.NeedSaving);
+                Assert.Contains("\t\tEve", File.ReadAllText(Path.Combine(folder, "keywords.txt")));
+            }
+        }
+
+        [Fact]
         public void ShellMenuEntriesAreRegisteredAndRemoved()
         {
             // the host's part: every Windows has this key
