@@ -10,6 +10,7 @@ namespace ZenroNo
 			{
 				components.Dispose();
 			}
+			ObroTor.PicasaLib.FileTagger.Logging -= FileTagger_Logging;
 			base.Dispose(disposing);
 		}
 
@@ -275,7 +276,6 @@ namespace ZenroNo
 			this.Name = "MainForm";
 			this.Text = "ZenroNo";
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
-			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.MainForm_FormClosed);
 			this.menuStrip1.ResumeLayout(false);
 			this.menuStrip1.PerformLayout();
 			this.splitMain.Panel1.ResumeLayout(false);

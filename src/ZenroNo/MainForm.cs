@@ -421,10 +421,5 @@ namespace ZenroNo
 				options.WriteToFile(IniFilePath);
 			}
 		}
-
-		private void MainForm_FormClosed(object sender, FormClosedEventArgs e)
-		{
-			FileTagger.Logging -= FileTagger_Logging;
-		}
 	}
 }
