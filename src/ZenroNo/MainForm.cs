@@ -239,11 +239,11 @@ namespace ZenroNo
 			return exiftool;
 		}
 
-		private TaggingOptions TaggingOptionsFor(PicasaIniEntry entry)
+		private TaggingOptions TaggingOptionsFor(PicasaIniEntry entry, string exiftoolExePath, string exiftoolConfigFile)
 		{
 			TaggingOptions tagOpts = new TaggingOptions();
-			tagOpts.ExiftoolExePath = ExiftoolExePath();
-			tagOpts.ExiftoolConfigFile = InternalResources.UnpackExiftoolConfig();
+			tagOpts.ExiftoolExePath = exiftoolExePath;
+			tagOpts.ExiftoolConfigFile = exiftoolConfigFile;
 			tagOpts.KeywordManager = hkwManagerControl.KeywordManager;
 			tagOpts.IncludeSubdirs = IsOn(Options.IncludeSubdirs);
 			int.TryParse(options[Options.FaceAreaOverlapPercent], out tagOpts.FaceAreaOverlapPercent);
@@ -310,9 +310,11 @@ namespace ZenroNo
 		private void miTagPictures_Click(object sender, EventArgs e)
 		{
 			Cursor = Cursors.WaitCursor;
+			string exiftoolExePath = ExiftoolExePath();
+			string exiftoolConfigFile = InternalResources.UnpackExiftoolConfig();
 			foreach (PicasaIniEntry entry in entries)
 			{
-				if (FileTagger.ExecuteFileTagging(entry, contactManager, TaggingOptionsFor(entry)))
+				if (FileTagger.ExecuteFileTagging(entry, contactManager, TaggingOptionsFor(entry, exiftoolExePath, exiftoolConfigFile)))
 				{
 					// the marked faces are in the picture now
 					markedFaces.Remove(entry.Filename);

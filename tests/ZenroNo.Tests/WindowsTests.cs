@@ -21,9 +21,9 @@ namespace ZenroNo.Tests
             return form;
         }
 
-        private static TreeNode Node(TreeViewMS tree, string name)
+        private static TreeNode Node(TreeViewMS tree, string text)
         {
-            return tree.Nodes.Find(name, true).Length > 0 ? tree.Nodes.Find(name, true)[0] : FindByText(tree.Nodes, name);
+            return FindByText(tree.Nodes, text);
         }
 
         private static TreeNode FindByText(TreeNodeCollection nodes, string text)
