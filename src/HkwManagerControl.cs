@@ -516,7 +516,7 @@ namespace ZenroNo {
         private void tvKeywords_DragOver(object sender, DragEventArgs e) {
             if (ValidDropTarget(e)) {
                 int isShiftPressed = e.KeyState & 4;
-                e.Effect = isShiftPressed == 4 ? DragDropEffects.Move : DragDropEffects.Copy;
+                e.Effect = isShiftPressed == 4 || GetDragSourceType(e.Data) == DragSourceType.FromListView ? DragDropEffects.Move : DragDropEffects.Copy;
                 TreeNode target = FindNode(e.X, e.Y);
                 HighlightNode(target);
             } else

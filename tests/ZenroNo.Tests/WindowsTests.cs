@@ -102,6 +102,39 @@ namespace ZenroNo.Tests
         }
 
         [Fact]
+        public void APicasaNameDraggedFromTheListOntoAKeyword()
+        {
+            string folder = TestData.PicasaFolder();
+            HkwManager hkw = new HkwManager();
+            hkw.LoadFile(Path.Combine(folder, "keywords.txt"));
+            PicasaContactManager contacts = new PicasaContactManager();
+            contacts.ReadContactsFile(Path.Combine(folder, "contacts.xml"));
+            HkwManagerControl control = new HkwManagerControl();
+            using (Form form = Host(control))
+            {
+                control.KeywordManager = hkw;
+                control.PicasaContactManager = contacts;
+                TreeViewMS tree = TestData.Find<TreeViewMS>(control, "tvKeywords");
+                ListView names = TestData.Find<ListView>(control, "lvPicasaNames");
+                Node(tree, "Family").EnsureVisible();
+                Rectangle family = Node(tree, "Family").Bounds;
+                Point over = tree.PointToScreen(new Point(family.X + 2, family.Y + family.Height / 2));
+                // the drag that lvPicasaNames_ItemDrag starts: its data, and Move as the only allowed effect
+                string format = (string)typeof(HkwManagerControl).GetField("DataObjectFromListView", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+                DataObject data = new DataObject(format, new[] { "Dave Brown" });
+                DragEventArgs drag = new DragEventArgs(data, 0, over.X, over.Y, DragDropEffects.Move, DragDropEffects.None);
+                TestData.Call(tree, "OnDragEnter", drag);
+                TestData.Call(tree, "OnDragOver", drag);
+                Assert.Equal(DragDropEffects.Move, drag.Effect & drag.AllowedEffect);
+
+                TestData.Call(tree, "OnDragDrop", drag);
+                Assert.Equal(new[] { "People", "Family", "Dave Brown" }, hkw.RootNode.FindNode("Dave Brown").Path(true));
+                Assert.Empty(names.Items);
+                Assert.True(control.NeedSaving);
+            }
+        }
+
+        [Fact]
         public void KeywordFormRefusesAnEmptyNameAndSynonymsWithChildren()
         {
             HkwManager hkw = new HkwManager();
