@@ -661,25 +661,24 @@ namespace ObroTor.PicasaLib
 
           if ((m = regexFilename.Match(line)).Success )
           {
+            // before we start a new section save the old one
+            inAliasesSection = false;
+            if (entry != null)
+            {
+              this.entries.Add(entry);
+              entry = null;
+            }
             //exists?
             if (File.Exists(Path.Combine(dir, m.Groups[1].Value)))
             {
-              // before we start a new section save the old one
-              inAliasesSection = false;
-              if (entry != null)
-              {
-                this.entries.Add(entry);
-                entry = null;
-              }
-              
               // init a new section
               entry = new PicasaIniEntry();
               
               // this is relative to picasa. ini. We make it complete here
               entry.Filename = Path.Combine(dir, m.Groups[1].Value);
               entry.Aliases = this.aliases;
-              continue;
             }
+            continue;
           }
           if (inAliasesSection)
           {

@@ -56,6 +56,20 @@ namespace ZenroNo.Tests
         }
 
         [Fact]
+        public void SectionsOfMissingPicturesAndAlbumsAreNotGivenToThePictureBefore()
+        {
+            string folder = TestData.NewFolder();
+            TestData.Jpeg(Path.Combine(folder, "a.jpg"));
+            File.WriteAllText(Path.Combine(folder, ".picasa.ini"),
+                "[a.jpg]\nfaces=rect64(4000333373338000)," + TestData.AliceId + "\n" +
+                "[gone.jpg]\nfaces=rect64(a0003333c8008000)," + TestData.CarolFaceId + "\n" +
+                "[.album:x]\nname=Trip\n");
+            PicasaIniEntry a = Assert.Single(PicasaIniEntry.GetEntries(folder, false));
+            Assert.Equal(TestData.AliceId, Assert.Single(a.Faces).Id);
+            Assert.Equal("faces=rect64(4000333373338000)," + TestData.AliceId + Environment.NewLine, a.Content());
+        }
+
+        [Fact]
         public void SinglePictureAndMissingFiles()
         {
             string folder = TestData.PicasaFolder();
