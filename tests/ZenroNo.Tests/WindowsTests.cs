@@ -21,6 +21,21 @@ namespace ZenroNo.Tests
             return form;
         }
 
+        /// <summary>
+        /// The keyword manager on the keyword file and contacts.xml of folder, joined as MainForm joins them, in a shown window.
+        /// </summary>
+        private static Form HostKeywords(string folder, HkwManager hkw, out HkwManagerControl control)
+        {
+            hkw.LoadFile(Path.Combine(folder, "keywords.txt"));
+            PicasaContactManager contacts = new PicasaContactManager();
+            contacts.ReadContactsFile(Path.Combine(folder, "contacts.xml"));
+            control = new HkwManagerControl();
+            Form form = Host(control);
+            control.KeywordManager = hkw;
+            control.PicasaContactManager = contacts;
+            return form;
+        }
+
         private static TreeNode Node(TreeViewMS tree, string text)
         {
             return FindByText(tree.Nodes, text);
@@ -52,14 +67,9 @@ namespace ZenroNo.Tests
         {
             string folder = TestData.PicasaFolder();
             HkwManager hkw = new HkwManager();
-            hkw.LoadFile(Path.Combine(folder, "keywords.txt"));
-            PicasaContactManager contacts = new PicasaContactManager();
-            contacts.ReadContactsFile(Path.Combine(folder, "contacts.xml"));
-            HkwManagerControl control = new HkwManagerControl();
-            using (Form form = Host(control))
+            HkwManagerControl control;
+            using (Form form = HostKeywords(folder, hkw, out control))
             {
-                control.KeywordManager = hkw;
-                control.PicasaContactManager = contacts;
                 TreeViewMS tree = TestData.Find<TreeViewMS>(control, "tvKeywords");
                 ListView names = TestData.Find<ListView>(control, "lvPicasaNames");
                 // the Picasa names that the tree doesn't hold yet
@@ -106,14 +116,9 @@ namespace ZenroNo.Tests
         {
             string folder = TestData.PicasaFolder();
             HkwManager hkw = new HkwManager();
-            hkw.LoadFile(Path.Combine(folder, "keywords.txt"));
-            PicasaContactManager contacts = new PicasaContactManager();
-            contacts.ReadContactsFile(Path.Combine(folder, "contacts.xml"));
-            HkwManagerControl control = new HkwManagerControl();
-            using (Form form = Host(control))
+            HkwManagerControl control;
+            using (Form form = HostKeywords(folder, hkw, out control))
             {
-                control.KeywordManager = hkw;
-                control.PicasaContactManager = contacts;
                 TreeViewMS tree = TestData.Find<TreeViewMS>(control, "tvKeywords");
                 ListView names = TestData.Find<ListView>(control, "lvPicasaNames");
                 Node(tree, "Family").EnsureVisible();
