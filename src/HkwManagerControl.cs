@@ -617,6 +617,8 @@ namespace ZenroNo {
 
         void TvDeleteNodes(TreeNode[] trNodes) {
             List<TreeNode> rmNodes = new List<TreeNode>();
+            // the root node is never deleted
+            trNodes = Array.FindAll(trNodes, trNode => !((HkwNode)trNode.Tag).IsRoot);
             // remove items who have none another selected item as parent
             foreach (TreeNode curNode in trNodes) {
                 if (!IsSibling(curNode, trNodes)) {

@@ -62,10 +62,16 @@ namespace ZenroNo {
         }
 
         protected override void OnMouseDown(MouseEventArgs e) {
-            // Ctrl+click on the node that is SelectedNode already: no select event follows, so remove it here
+            // Ctrl+click on the node that is SelectedNode already: no select event follows, so remove or add it here
             TreeNode node = GetNodeAt(e.Location);
-            if (node != null && node == SelectedNode && (ModifierKeys & Keys.Control) != 0 && selectedNodes.Contains(node))
-                Deselect(node);
+            if (node != null && node == SelectedNode && (ModifierKeys & Keys.Control) != 0) {
+                if (selectedNodes.Contains(node))
+                    Deselect(node);
+                else {
+                    selectedNodes.Add(node);
+                    PaintNode(node);
+                }
+            }
             base.OnMouseDown(e);
         }
 
@@ -73,7 +79,9 @@ namespace ZenroNo {
             base.OnBeforeSelect(e);
             if (e.Node != null && (ModifierKeys & Keys.Control) != 0 && selectedNodes.Contains(e.Node)) {
                 e.Cancel = true;
-                Deselect(e.Node);
+                // Mono selects the node of a click once more on mouse up: SelectedNode stays selected
+                if (e.Node != SelectedNode)
+                    Deselect(e.Node);
             }
         }
 

@@ -465,7 +465,7 @@ namespace ZenroNo {
 			PicBoxFace face = new PicBoxFace ( normalizedFaceRect, newPerson, true );
 
 			userDefinedFaces.Add ( face );
-			List<PicBoxFace> smFaces = new List<PicBoxFace> ( allFaces );
+			List<PicBoxFace> smFaces = new List<PicBoxFace> ( allFaces ?? new PicBoxFace[0] );
 			smFaces.Add ( face );
 			allFaces = smFaces.ToArray ( );
 
@@ -933,7 +933,7 @@ namespace ZenroNo {
 		[Browsable ( true )]
 		[Category ( "Appearance" )]
 		public Image Image {
-			get { return workingImage; }
+			get { return origImage; }
 			set {
 				origImage = value;
 				GenerateResizedImage ( );

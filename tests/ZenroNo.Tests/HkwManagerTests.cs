@@ -36,7 +36,7 @@ namespace ZenroNo.Tests
 
             HkwManager reloaded = new HkwManager();
             Assert.True(reloaded.LoadFile(saved));
-            Assert.True(reloaded.RootNode.Children[0].Equals(hkw.RootNode.Children[0]));
+            Assert.True(reloaded.RootNode.Equals(hkw.RootNode));
         }
 
         [Fact]

@@ -149,6 +149,17 @@ namespace ZenroNo.Tests
             return fuf;
         }
 
+        /// <summary>
+        /// Holds Ctrl down, or lets it go, as Mono's X11 keyboard tells it to Control.ModifierKeys.
+        /// </summary>
+        public static void Ctrl(bool down)
+        {
+            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
+            object keyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", flags).GetValue(null);
+            byte[] keys = (byte[])keyboard.GetType().GetField("key_state_table", flags).GetValue(keyboard);
+            keys[(int)Keys.ControlKey] = (byte)(down ? 0x80 : 0);
+        }
+
         public static T Find<T>(Control root, string name) where T : Control
         {
             return (T)root.Controls.Find(name, true)[0];

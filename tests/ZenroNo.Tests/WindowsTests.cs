@@ -108,6 +108,14 @@ namespace ZenroNo.Tests
                 Assert.True(control.NeedSaving);
                 // the names no longer in the tree are offered again
                 Assert.Equal(3, names.Items.Count);
+
+                // the root selected with other nodes stays, the others go
+                tree.SelectedNodes = new[] { tree.Nodes[0], Node(tree, "People") };
+                TestData.Call(control, "tvKeywords_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(Node(tree, "People"), MouseButtons.Left, 1, 0, 0));
+                TestData.OnMessageBox();
+                TestData.Call(control, "msDeleteElement_Click", control, System.EventArgs.Empty);
+                Assert.Single(tree.Nodes);
+                Assert.Empty(hkw.RootNode.Children);
             }
         }
 
@@ -175,6 +183,26 @@ namespace ZenroNo.Tests
                 Assert.Equal(Color.Green, b.ForeColor);
                 a.Remove();
                 Assert.DoesNotContain(a, tree.SelectedNodes);
+
+                // Ctrl+click on SelectedNode removes it and adds it back; Mono's second select on mouse up keeps a Ctrl+clicked node
+                TreeNode c = tree.Nodes.Add("c");
+                tree.SelectedNodes = new[] { b };
+                tree.SelectedNode = b;
+                TestData.Ctrl(true);
+                try
+                {
+                    TestData.Call(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, b.Bounds.X + 2, b.Bounds.Y + 2, 0));
+                    Assert.Empty(tree.SelectedNodes);
+                    TestData.Call(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, b.Bounds.X + 2, b.Bounds.Y + 2, 0));
+                    Assert.Equal(new[] { b }, tree.SelectedNodes);
+                    tree.SelectedNode = c;
+                    TestData.Call(tree, "OnBeforeSelect", new TreeViewCancelEventArgs(c, false, TreeViewAction.ByMouse));
+                    Assert.Equal(new[] { b, c }, tree.SelectedNodes);
+                }
+                finally
+                {
+                    TestData.Ctrl(false);
+                }
             }
         }
 
@@ -243,6 +271,13 @@ namespace ZenroNo.Tests
                 fuf.Close();
                 Assert.False(fuf.IsDisposed);
                 Assert.Single(picBox.UserDefinedFaces);
+
+                // a face marked on a picture with no faces set; Image stays the picture given, also after a resize
+                picBox.AllFaces = null;
+                TestData.Mark(picBox, new Rectangle(20, 20, 50, 50), "Carl");
+                Assert.Equal("Carl", Assert.Single(picBox.AllFaces).Name);
+                form.ClientSize = new Size(300, 200);
+                Assert.Same(image, picBox.Image);
             }
         }
 

@@ -16,13 +16,14 @@ namespace ZenroNo.Tests
             Assert.Empty(xmp.Faces);
             Assert.Equal(-1, xmp.Rating);
 
-            TestData.Run(TestData.Exiftool, "-overwrite_original \"-xmp-mp:RegionPersonDisplayName=Ann\" \"-xmp-mp:RegionRectangle=0.1, 0.2, 0.3, 0.4\" -xmp-dc:Subject=Sea -xmp-dc:Subject=Sun -xmp-xmp:Rating=4 " + picture);
+            TestData.Run(TestData.Exiftool, "-overwrite_original \"-xmp-mp:RegionPersonDisplayName=Ann\" \"-xmp-mp:RegionRectangle=0.1, 0.2, 0.3, 0.4\" -xmp-dc:Subject=Sea -xmp-dc:Subject=Sun -xmp-xmp:Rating=4 -xmp-tiff:Artist=Bea " + picture);
             Assert.True(xmp.LoadFile(picture));
             XmpFace face = Assert.Single(xmp.Faces);
             Assert.Equal("Ann", face.Name);
             Assert.Equal(new System.Drawing.RectangleF(0.1f, 0.2f, 0.3f, 0.4f), face.Rect);
             Assert.Equal(new[] { "Sea", "Sun" }, xmp.DC_Subject);
             Assert.Equal(4, xmp.Rating);
+            Assert.Equal("Bea", xmp.TIFF_Artist);
         }
 
         [Fact]

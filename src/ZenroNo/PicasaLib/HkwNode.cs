@@ -522,7 +522,7 @@ namespace ObroTor.PicasaLib
             another.Sort();
 
             // Compare name
-            if (!Name.Equals(another.Name)) {
+            if (!string.Equals(Name, another.Name)) {
                 return false;
             }
 

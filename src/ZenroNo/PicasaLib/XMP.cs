@@ -436,7 +436,7 @@ namespace ObroTor.PicasaLib
 			get
 			{
 				if (xmlDoc != null) {
-					return GetString(xmlDoc.SelectSingleNode("descendant::tiff:artist", nsMgr));
+					return GetString(xmlDoc.SelectSingleNode("descendant::tiff:Artist", nsMgr));
 				}
 				return "";
 			}
