@@ -188,12 +188,13 @@ namespace ZenroNo.Tests
                 TreeNode c = tree.Nodes.Add("c");
                 tree.SelectedNodes = new[] { b };
                 tree.SelectedNode = b;
+                MouseEventArgs onB = new MouseEventArgs(MouseButtons.Left, 1, b.Bounds.X + 2, b.Bounds.Y + 2, 0);
                 TestData.Ctrl(true);
                 try
                 {
-                    TestData.Call(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, b.Bounds.X + 2, b.Bounds.Y + 2, 0));
+                    TestData.Call(tree, "OnMouseDown", onB);
                     Assert.Empty(tree.SelectedNodes);
-                    TestData.Call(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, b.Bounds.X + 2, b.Bounds.Y + 2, 0));
+                    TestData.Call(tree, "OnMouseDown", onB);
                     Assert.Equal(new[] { b }, tree.SelectedNodes);
                     tree.SelectedNode = c;
                     TestData.Call(tree, "OnBeforeSelect", new TreeViewCancelEventArgs(c, false, TreeViewAction.ByMouse));
