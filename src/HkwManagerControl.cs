@@ -399,7 +399,7 @@ namespace ZenroNo {
                         return false;
                     }
                 }
-                if (IsSibling(target, tvSourceNodes))
+                if (IsDescendantOf(target, tvSourceNodes))
                     return false;
             }
 
@@ -602,7 +602,7 @@ namespace ZenroNo {
             }
         }
 
-        private bool IsSibling(TreeNode trNode, IEnumerable<TreeNode> trNodes) {
+        private bool IsDescendantOf(TreeNode trNode, IEnumerable<TreeNode> trNodes) {
             TreeNode curNode = trNode.Parent;
             while (curNode != null) {
                 foreach (TreeNode tn in trNodes) {
@@ -621,7 +621,7 @@ namespace ZenroNo {
             trNodes = Array.FindAll(trNodes, trNode => !((HkwNode)trNode.Tag).IsRoot);
             // remove items who have none another selected item as parent
             foreach (TreeNode curNode in trNodes) {
-                if (!IsSibling(curNode, trNodes)) {
+                if (!IsDescendantOf(curNode, trNodes)) {
                     rmNodes.Add(curNode);
                 }
             }

@@ -17,7 +17,7 @@ namespace ZenroNo
 		{
 			this.tbExifToolPath = new System.Windows.Forms.TextBox();
 			this.groupBox1 = new System.Windows.Forms.GroupBox();
-			this.tbExifToolUseInternalVersion = new System.Windows.Forms.Label();
+			this.lbExifToolUseInternalVersion = new System.Windows.Forms.Label();
 			this.rbExifToolUseInternal = new System.Windows.Forms.RadioButton();
 			this.btnSearchExifTool = new System.Windows.Forms.Button();
 			this.rbExifToolManual = new System.Windows.Forms.RadioButton();
@@ -84,7 +84,7 @@ namespace ZenroNo
 			// groupBox1
 			// 
 			this.groupBox1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-			this.groupBox1.Controls.Add(this.tbExifToolUseInternalVersion);
+			this.groupBox1.Controls.Add(this.lbExifToolUseInternalVersion);
 			this.groupBox1.Controls.Add(this.rbExifToolUseInternal);
 			this.groupBox1.Controls.Add(this.btnSearchExifTool);
 			this.groupBox1.Controls.Add(this.rbExifToolManual);
@@ -97,14 +97,14 @@ namespace ZenroNo
 			this.groupBox1.TabStop = false;
 			this.groupBox1.Text = "ExifTool Executable";
 			// 
-			// tbExifToolUseInternalVersion
+			// lbExifToolUseInternalVersion
 			// 
-			this.tbExifToolUseInternalVersion.AutoSize = true;
-			this.tbExifToolUseInternalVersion.Location = new System.Drawing.Point(127, 21);
-			this.tbExifToolUseInternalVersion.Name = "tbExifToolUseInternalVersion";
-			this.tbExifToolUseInternalVersion.Size = new System.Drawing.Size(143, 13);
-			this.tbExifToolUseInternalVersion.TabIndex = 5;
-			this.tbExifToolUseInternalVersion.Text = "tbExifToolUseInternalVersion";
+			this.lbExifToolUseInternalVersion.AutoSize = true;
+			this.lbExifToolUseInternalVersion.Location = new System.Drawing.Point(127, 21);
+			this.lbExifToolUseInternalVersion.Name = "lbExifToolUseInternalVersion";
+			this.lbExifToolUseInternalVersion.Size = new System.Drawing.Size(143, 13);
+			this.lbExifToolUseInternalVersion.TabIndex = 5;
+			this.lbExifToolUseInternalVersion.Text = "lbExifToolUseInternalVersion";
 			// 
 			// rbExifToolUseInternal
 			// 
@@ -610,7 +610,7 @@ namespace ZenroNo
 		private System.Windows.Forms.Button btnSearchExifTool;
 		private System.Windows.Forms.Button btnSearchContactsFile;
 		private System.Windows.Forms.RadioButton rbExifToolUseInternal;
-		private System.Windows.Forms.Label tbExifToolUseInternalVersion;
+		private System.Windows.Forms.Label lbExifToolUseInternalVersion;
 		private System.Windows.Forms.GroupBox groupBox3;
 		private System.Windows.Forms.Button btnShellMenuExtsDisable;
 		private System.Windows.Forms.Button btnShellMenuExtsEnable;

@@ -23,7 +23,7 @@ namespace ZenroNo
 			InitializeComponent();
 
 			exiftoolVersion = InternalResources.ExifToolVersion();
-			tbExifToolUseInternalVersion.Text = string.Format("(Version: {0})", (string.IsNullOrEmpty(exiftoolVersion) ? "Not available" : exiftoolVersion));
+			lbExifToolUseInternalVersion.Text = string.Format("(Version: {0})", (string.IsNullOrEmpty(exiftoolVersion) ? "Not available" : exiftoolVersion));
 			
 			lvFileExt.ListViewItemSorter = new OptionsItemSorter();
 			panelOptions.Enabled = false;
@@ -270,10 +270,10 @@ namespace ZenroNo
 
 		private void btnShellMenuExtsEnable_Click(object sender, EventArgs e)
 		{
-			string dllpath = Application.ExecutablePath;
-			FolderShellExtension.Register("ZenroNo", "ZenroNo", "\"" + dllpath + "\" \"%1\"");
-			FileShellExtension.Register("jpegfile", "ZenroNo", "ZenroNo", "\"" + dllpath + "\" \"%L\"");
-			FileShellExtension.Register("SystemFileAssociations\\image", "ZenroNo", "ZenroNo", "\"" + dllpath + "\" \"%L\"");
+			string exePath = Application.ExecutablePath;
+			FolderShellExtension.Register("ZenroNo", "ZenroNo", "\"" + exePath + "\" \"%1\"");
+			FileShellExtension.Register("jpegfile", "ZenroNo", "ZenroNo", "\"" + exePath + "\" \"%L\"");
+			FileShellExtension.Register("SystemFileAssociations\\image", "ZenroNo", "ZenroNo", "\"" + exePath + "\" \"%L\"");
 			UpdateEnabled();
 		}
 

@@ -177,7 +177,7 @@ namespace ZenroNo {
 
 			// Cancel
 			if ( e.KeyChar == 27 ) {
-				fuf_cancelEvent ( );
+				faceUserForm_cancelEvent ( );
 				e.Handled = true;
 			}
 		}
@@ -374,10 +374,10 @@ namespace ZenroNo {
 			}
 		}
 
-		private FaceUserForm fuf;
+		private FaceUserForm faceUserForm;
 
 		private void PositionInputBox ( ) {
-			if ( fuf == null ) {
+			if ( faceUserForm == null ) {
 				return;
 			}
 
@@ -388,16 +388,16 @@ namespace ZenroNo {
 			Rectangle normRect = NormRectangle ( ptOriginal, ptLast ); //normalize rectangle
 			Point newLocation = new Point ( );
 
-			newLocation.X = normRect.X - fuf.Size.Width - 10;
+			newLocation.X = normRect.X - faceUserForm.Size.Width - 10;
 			if ( newLocation.X < 0 ) {
 				newLocation.X = normRect.Right + 10;
 			}
 
-			newLocation.Y = normRect.Y + (normRect.Height - fuf.Size.Height) / 2;
+			newLocation.Y = normRect.Y + (normRect.Height - faceUserForm.Size.Height) / 2;
 		
-			fuf.Location = PointToScreen ( newLocation );
-			if ( !fuf.Visible ) {
-				fuf.Show ( this );
+			faceUserForm.Location = PointToScreen ( newLocation );
+			if ( !faceUserForm.Visible ) {
+				faceUserForm.Show ( this );
 			}
 		}
 
@@ -406,24 +406,24 @@ namespace ZenroNo {
 				return;
 			}
 
-			if ( fuf == null ) {
-				fuf = new FaceUserForm ( );
-				fuf.acceptEvent += new FaceUserFormAcceptEvent ( fuf_acceptEvent );
-				fuf.cancelEvent += new FaceUserFormCancelEvent ( fuf_cancelEvent );
+			if ( faceUserForm == null ) {
+				faceUserForm = new FaceUserForm ( );
+				faceUserForm.acceptEvent += new FaceUserFormAcceptEvent ( faceUserForm_acceptEvent );
+				faceUserForm.cancelEvent += new FaceUserFormCancelEvent ( faceUserForm_cancelEvent );
 			}
 
-			fuf.PersonName = "";
+			faceUserForm.PersonName = "";
 
 			PositionInputBox ( );
 		}
 
 		private void HideInputBox ( ) {
-			if ( fuf != null ) {
-				fuf.Hide ( );
+			if ( faceUserForm != null ) {
+				faceUserForm.Hide ( );
 			}
 		}
 
-		private void fuf_cancelEvent ( ) {
+		private void faceUserForm_cancelEvent ( ) {
 			HideInputBox ( );
 			ClearRect ( );
 			mvOrigin = new Point ( -1, -1 );
@@ -445,11 +445,11 @@ namespace ZenroNo {
 			return true;
 		}
 
-		private void fuf_acceptEvent ( ) {
-			string newPerson = fuf.PersonName.Trim ( );
+		private void faceUserForm_acceptEvent ( ) {
+			string newPerson = faceUserForm.PersonName.Trim ( );
 
 			if ( string.IsNullOrEmpty ( newPerson ) ) {
-				fuf_cancelEvent ( );
+				faceUserForm_cancelEvent ( );
 				return;
 			}
 
@@ -465,9 +465,9 @@ namespace ZenroNo {
 			PicBoxFace face = new PicBoxFace ( normalizedFaceRect, newPerson, true );
 
 			userDefinedFaces.Add ( face );
-			List<PicBoxFace> smFaces = new List<PicBoxFace> ( allFaces ?? new PicBoxFace[0] );
-			smFaces.Add ( face );
-			allFaces = smFaces.ToArray ( );
+			List<PicBoxFace> faces = new List<PicBoxFace> ( allFaces ?? new PicBoxFace[0] );
+			faces.Add ( face );
+			allFaces = faces.ToArray ( );
 
 			if ( userDefinedFaceAdded != null ) {
 				userDefinedFaceAdded ( face );

@@ -130,16 +130,16 @@ namespace ObroTor.PicasaLib
                     }
                     else
                     {
-                        var unionRect = existRect;
-                        unionRect.Intersect(newRect);
+                        var intersectRect = existRect;
+                        intersectRect.Intersect(newRect);
 
 
                         var areaNew = newRect.Width * newRect.Height;
                         var areaExist = existRect.Width * existRect.Height;
-                        var areaUnion = unionRect.Width * unionRect.Height;
+                        var areaIntersect = intersectRect.Width * intersectRect.Height;
 
-                        float overlapA = Math.Min(100f, areaUnion * 100f / areaNew);
-                        float overlapB = Math.Min(100f, areaUnion * 100f / areaExist);
+                        float overlapA = Math.Min(100f, areaIntersect * 100f / areaNew);
+                        float overlapB = Math.Min(100f, areaIntersect * 100f / areaExist);
                         overlap = (int)Math.Round((double)Math.Max(overlapA, overlapB), 0);
                     }
                     if (overlap >= faceAreaOverlapPercent)

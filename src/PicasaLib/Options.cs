@@ -100,7 +100,7 @@ namespace ObroTor.PicasaLib
         public static readonly string XmpLrSubjectAddFaceCloud = @"XmpLrSubjectAddFaceCloud";
         public static readonly string XmpLrSubjectFacePathSep = @"XmpLrSubjectFacePathSep";
         
-        static readonly string[] OptAllOptNames =
+        static readonly string[] AllOptionNames =
         {
             Options.ExifToolPath,
             Options.PicasaContactsFile, Options.DefaultKeywordFile, Options.IncludeSubdirs, Options.FaceAreaOverlapPercent,
@@ -304,19 +304,19 @@ namespace ObroTor.PicasaLib
                 foreach (XmlNode o in oXmlDoc.SelectNodes(@"/options/option"))
                 {
                     string optName = o.Attributes["Name"].Value;
-                    if (Array.Find(Options.OptAllOptNames, delegate(string elem) { return elem.Equals(optName); }) != null)
+                    if (Array.Find(Options.AllOptionNames, delegate(string elem) { return elem.Equals(optName); }) != null)
                     {
                         string optValue = o.Attributes["Value"].Value;
                         SetOption(optName, optValue);
                     }
                 }
-                XmlNodeList osLocations = oXmlDoc.SelectNodes(@"/options/FileOption");
-                if (osLocations.Count > 0)
+                XmlNodeList fileOptionNodes = oXmlDoc.SelectNodes(@"/options/FileOption");
+                if (fileOptionNodes.Count > 0)
                 {
                     // clear contents
                     fileOptionsList.Clear();
                 }
-                foreach (XmlNode o in osLocations)
+                foreach (XmlNode o in fileOptionNodes)
                 {
                     string name = o.Attributes["Name"].Value;
                     string extensions = o.Attributes["Extensions"].Value;
@@ -398,7 +398,7 @@ namespace ObroTor.PicasaLib
                 writer.Indentation = 4;
                 writer.WriteStartDocument(true);
                 writer.WriteStartElement("options");
-                foreach (string s in Options.OptAllOptNames)
+                foreach (string s in Options.AllOptionNames)
                 {
                     if (options.ContainsKey(s))
                     {

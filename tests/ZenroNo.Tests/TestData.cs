@@ -138,15 +138,15 @@ namespace ZenroNo.Tests
             Call(picBox, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, rect.X, rect.Y, 0));
             Call(picBox, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, rect.Right, rect.Bottom, 0));
             Call(picBox, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, rect.Right, rect.Bottom, 0));
-            FaceUserForm fuf = null;
+            FaceUserForm faceUserForm = null;
             foreach (Form form in Application.OpenForms)
             {
-                fuf = form as FaceUserForm ?? fuf;
+                faceUserForm = form as FaceUserForm ?? faceUserForm;
             }
-            Assert.True(fuf.Visible);
-            fuf.PersonName = name;
-            Find<Button>(fuf, "btnOK").PerformClick();
-            return fuf;
+            Assert.True(faceUserForm.Visible);
+            faceUserForm.PersonName = name;
+            Find<Button>(faceUserForm, "btnOK").PerformClick();
+            return faceUserForm;
         }
 
         /// <summary>

@@ -247,7 +247,7 @@ namespace ZenroNo.Tests
                 List<PicBoxFace> added = new List<PicBoxFace>();
                 picBox.userDefinedFaceAdded += face => added.Add(face);
 
-                FaceUserForm fuf = TestData.Mark(picBox, new Rectangle(101, 61, 100, 90), "Bob");
+                FaceUserForm faceUserForm = TestData.Mark(picBox, new Rectangle(101, 61, 100, 90), "Bob");
                 PicBoxFace bob = Assert.Single(added);
                 Assert.Equal("Bob", bob.Name);
                 Assert.True(bob.UserDefined);
@@ -256,21 +256,21 @@ namespace ZenroNo.Tests
                 Assert.Equal(0.25f, bob.Box.Width, 2);
                 Assert.Equal(0.3f, bob.Box.Height, 2);
                 Assert.Equal(2, picBox.AllFaces.Length);
-                Assert.False(fuf.Visible);
+                Assert.False(faceUserForm.Visible);
 
                 // a name that exists already is refused, an empty name cancels
                 TestData.OnMessageBox();
                 TestData.Mark(picBox, new Rectangle(20, 20, 50, 50), "Alice");
-                Assert.True(fuf.Visible);
-                fuf.PersonName = " ";
-                TestData.Find<Button>(fuf, "btnOK").PerformClick();
-                Assert.False(fuf.Visible);
+                Assert.True(faceUserForm.Visible);
+                faceUserForm.PersonName = " ";
+                TestData.Find<Button>(faceUserForm, "btnOK").PerformClick();
+                Assert.False(faceUserForm.Visible);
                 Assert.Single(added);
 
                 // closing the box is a cancel: it is hidden, not disposed
                 TestData.Mark(picBox, new Rectangle(20, 20, 50, 50), "");
-                fuf.Close();
-                Assert.False(fuf.IsDisposed);
+                faceUserForm.Close();
+                Assert.False(faceUserForm.IsDisposed);
                 Assert.Single(picBox.UserDefinedFaces);
 
                 // a face marked on a picture with no faces set; Image stays the picture given, also after a resize
