@@ -144,7 +144,7 @@ namespace ZenroNo {
         private string TreeNodeText(HkwNode hkwNode) {
             if (hkwNode.IsRoot) {
                 if (!string.IsNullOrEmpty(hkwManager.Filename))
-                    return string.Format("{0}", hkwManager.Filename);
+                    return hkwManager.Filename;
                 else
                     return "[No filename]";
             } else
@@ -306,7 +306,7 @@ namespace ZenroNo {
             }
             if (lvNodes.Count > 0) {
                 DataObject data = new DataObject(DataObjectFromListView, lvNodes.ToArray());
-                DragDropEffects effect = DoDragDrop(data, DragDropEffects.Move);
+                DoDragDrop(data, DragDropEffects.Move);
             }
         }
 
@@ -380,7 +380,7 @@ namespace ZenroNo {
             // start drag operation
             tvSourceNodes = trNodes.ToArray();
             DataObject data = new DataObject(DataObjectFromTreeView, null);
-            DragDropEffects effect = DoDragDrop(data, DragDropEffects.Copy | DragDropEffects.Move);
+            DoDragDrop(data, DragDropEffects.Copy | DragDropEffects.Move);
         }
 
         private bool ValidDropTarget(DragEventArgs e) {

@@ -64,7 +64,6 @@ namespace ZenroNo
 					{
 					try
 						{
-						string aTagName = directory.GetTagName(aTagType);
 						value = directory.GetString(aTagType);
 						}
 					catch
@@ -86,7 +85,6 @@ namespace ZenroNo
 					{
 					try
 						{
-						string aTagName = directory.GetTagName(aTagType);
 						value = directory.GetStringArray(aTagType);
 						}
 					catch
@@ -155,7 +153,6 @@ namespace ZenroNo
 			StringBuilder xmlOutAll = new StringBuilder(1024);
             try
                 {
-                string version = @"1.0"; // xml version
                 string encoding = @"ISO-8859-1"; // should always work
                 string standalone = null; // we are using DTD
                 string nbFiles = @"1"; // only one file here

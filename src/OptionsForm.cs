@@ -441,35 +441,33 @@ namespace ZenroNo
         {
             if (ignoreCheckedChanged) return;
 
-            Object obj = sender;
-            CheckBox cb = (CheckBox)obj;
             foreach (ListViewItem lvi in lvFileExt.SelectedItems)
             {
-                if (obj == cbUseXmpSidecar && cbUseXmpSidecar.CheckState != CheckState.Indeterminate)
+                if (sender == cbUseXmpSidecar && cbUseXmpSidecar.CheckState != CheckState.Indeterminate)
                 {
                     ((OptionsForFile) lvi.Tag).UseXmpSidecar = (cbUseXmpSidecar.CheckState == CheckState.Checked);
                 }
-                if (obj == cbIgnoreFilesMissingXMP && cbIgnoreFilesMissingXMP.CheckState != CheckState.Indeterminate)
+                if (sender == cbIgnoreFilesMissingXMP && cbIgnoreFilesMissingXMP.CheckState != CheckState.Indeterminate)
                 {
                     ((OptionsForFile)lvi.Tag).IgnoreFilesMissingXMP = (cbIgnoreFilesMissingXMP.CheckState == CheckState.Checked);
                 }
-                if (obj == cbUpdateModTime && cbUpdateModTime.CheckState != CheckState.Indeterminate)
+                if (sender == cbUpdateModTime && cbUpdateModTime.CheckState != CheckState.Indeterminate)
                 {
                     ((OptionsForFile)lvi.Tag).UpdateFileModTime = (cbUpdateModTime.CheckState == CheckState.Checked);
                 }
-                if (obj == cbCreateBackupFile && cbCreateBackupFile.CheckState != CheckState.Indeterminate)
+                if (sender == cbCreateBackupFile && cbCreateBackupFile.CheckState != CheckState.Indeterminate)
                 {
                     ((OptionsForFile)lvi.Tag).CreateBackupFile = (cbCreateBackupFile.CheckState == CheckState.Checked);
                 }
-                if (obj == cbCopyExifGpsToXmp && cbCopyExifGpsToXmp.CheckState != CheckState.Indeterminate)
+                if (sender == cbCopyExifGpsToXmp && cbCopyExifGpsToXmp.CheckState != CheckState.Indeterminate)
                 {
                     ((OptionsForFile)lvi.Tag).CopyExifGpsToXmp = (cbCopyExifGpsToXmp.CheckState == CheckState.Checked);
                 }
-                if (obj == cbExifToolIgnoreMinorErrors && cbExifToolIgnoreMinorErrors.CheckState != CheckState.Indeterminate)
+                if (sender == cbExifToolIgnoreMinorErrors && cbExifToolIgnoreMinorErrors.CheckState != CheckState.Indeterminate)
                 {
                     ((OptionsForFile)lvi.Tag).IgnoreMinorErrors = (cbExifToolIgnoreMinorErrors.CheckState == CheckState.Checked);
                 }
-                if (obj == cbIptcUseUTF8 && cbIptcUseUTF8.CheckState != CheckState.Indeterminate)
+                if (sender == cbIptcUseUTF8 && cbIptcUseUTF8.CheckState != CheckState.Indeterminate)
                 {
                     ((OptionsForFile)lvi.Tag).IptcUseUTF8 = (cbIptcUseUTF8.CheckState == CheckState.Checked);
                 }

@@ -77,11 +77,6 @@ namespace com.drew.metadata
             return Parts.Exists(d => d.ContainsTag(tagType));
         }
 
-        public string GetTagName(int tagType)
-        {
-            return PartWith(tagType).GetTagName(tagType);
-        }
-
         public string GetString(int tagType)
         {
             return MetadataExtractor.DirectoryExtensions.GetString(PartWith(tagType), tagType);

@@ -140,7 +140,7 @@ namespace ObroTor.PicasaLib
 
                         float overlapA = Math.Min(100f, areaIntersect * 100f / areaNew);
                         float overlapB = Math.Min(100f, areaIntersect * 100f / areaExist);
-                        overlap = (int)Math.Round((double)Math.Max(overlapA, overlapB), 0);
+                        overlap = (int)Math.Round(Math.Max(overlapA, overlapB), 0);
                     }
                     if (overlap >= faceAreaOverlapPercent)
                     {
@@ -363,8 +363,7 @@ namespace ObroTor.PicasaLib
             {
                 sb.AppendFormat("{0}{1}", sb.Length == 0 ? "" : ",", contactEmail);
             }
-            string contactEmailStr = sb.ToString();
-            SetTag(taggerState.cmdArgsPre, taggerState.cmdArgsPost, "xmp-ObroTorPicasa:PicasaContactEmailAdresses", contactEmailStr);
+            SetTag(taggerState.cmdArgsPre, taggerState.cmdArgsPost, "xmp-ObroTorPicasa:PicasaContactEmailAdresses", sb.ToString());
         }
 
         private static void AddIptcKeywordTags(TaggerState taggerState, TaggingOptions tagOpts, string contactName, string contactId, string[] faceCloud)

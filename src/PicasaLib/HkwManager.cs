@@ -247,8 +247,7 @@ namespace ObroTor.PicasaLib
 						for (; line[i] == ' ' || line[i] == '\t'; i++) {
 						}
 
-						string indentString = line.Substring(0, i);
-						int indent = indentString.Length;
+						int indent = i;
 
 						string startChar = "";
 						if (line[i] == '{' || line[i] == '[') {

@@ -37,10 +37,10 @@ namespace ObroTor.PicasaLib
       }
       string sHex = picasaHexStr.PadLeft(16, '0');
       const float fConst = 0xFFFF;
-      x1 = (float)UInt16.Parse(sHex.Substring(0,4), System.Globalization.NumberStyles.HexNumber)/fConst;
-      y1 = (float)UInt16.Parse(sHex.Substring(4,4), System.Globalization.NumberStyles.HexNumber)/fConst;
-      x2 = (float)UInt16.Parse(sHex.Substring(8,4), System.Globalization.NumberStyles.HexNumber)/fConst;
-      y2 = (float)UInt16.Parse(sHex.Substring(12,4), System.Globalization.NumberStyles.HexNumber)/fConst;
+      x1 = UInt16.Parse(sHex.Substring(0,4), System.Globalization.NumberStyles.HexNumber)/fConst;
+      y1 = UInt16.Parse(sHex.Substring(4,4), System.Globalization.NumberStyles.HexNumber)/fConst;
+      x2 = UInt16.Parse(sHex.Substring(8,4), System.Globalization.NumberStyles.HexNumber)/fConst;
+      y2 = UInt16.Parse(sHex.Substring(12,4), System.Globalization.NumberStyles.HexNumber)/fConst;
     }
     #endregion
 
@@ -221,8 +221,7 @@ namespace ObroTor.PicasaLib
     {
       get
       {
-        NormBox box = new NormBox(this.rect64);
-        return box;
+        return new NormBox(this.rect64);
       }
     }
     /// <summary>

@@ -77,15 +77,13 @@ namespace ObroTor.PicasaLib
 		{
 			get
 			{
-				RectangleF location = Rect;
-				string rstr = String.Format (CultureInfo.InvariantCulture,
+				return String.Format (CultureInfo.InvariantCulture,
 					"{0}, {1}, {2}, {3}",
-					location.X,
-					location.Y,
-					location.Width,
-					location.Height
+					rect.X,
+					rect.Y,
+					rect.Width,
+					rect.Height
 				);
-				return rstr;
 			}
 		}
 	}
@@ -481,7 +479,7 @@ namespace ObroTor.PicasaLib
 		/// <returns>True if XMP data found, else false</returns>
 		public static bool HasXmpData(string filePath)
 		{
-			return ReadXmpString(filePath) == null ? false : true;
+			return ReadXmpString(filePath) != null;
 		}
 
 
