@@ -176,7 +176,7 @@ namespace ZenroNo {
 			base.OnKeyPress ( e );
 
 			// Cancel
-			if ( e.KeyChar == 27 ) {
+			if ( e.KeyChar == (char) Keys.Escape ) {
 				faceUserForm_cancelEvent ( );
 				e.Handled = true;
 			}
@@ -426,7 +426,7 @@ namespace ZenroNo {
 		private void faceUserForm_cancelEvent ( ) {
 			HideInputBox ( );
 			ClearRect ( );
-			mvOrigin = new Point ( -1, -1 );
+			mvOrigin = InvalidPoint ( );
 			this.Cursor = Cursors.Default;
 			buttonDownPoint = InvalidPoint ( );
 		}
