@@ -21,7 +21,7 @@ namespace ZenroNo {
         public event NeedSavingChanged needSavingChanged;
 
         // node dragging vars
-        private TreeNode oldNode;
+        private TreeNode highlightedNode;
         private Color origForeColor;
         private Color origBackColor;
         private TreeNode[] tvSourceNodes;
@@ -300,12 +300,12 @@ namespace ZenroNo {
 
             tvSourceNodes = null;
 
-            List<string> lvNodes = new List<string>();
+            List<string> lvNames = new List<string>();
             foreach (ListViewItem item in lv.SelectedItems) {
-                lvNodes.Add(item.Text);
+                lvNames.Add(item.Text);
             }
-            if (lvNodes.Count > 0) {
-                DataObject data = new DataObject(DataObjectFromListView, lvNodes.ToArray());
+            if (lvNames.Count > 0) {
+                DataObject data = new DataObject(DataObjectFromListView, lvNames.ToArray());
                 DoDragDrop(data, DragDropEffects.Move);
             }
         }
@@ -328,25 +328,25 @@ namespace ZenroNo {
 
         private void HighlightNode(TreeNode target) {
             if (target != null) {
-                if (target != oldNode && oldNode != null)
+                if (target != highlightedNode && highlightedNode != null)
                     UnHighlight();
 
-                if (oldNode == null) {
+                if (highlightedNode == null) {
                     origForeColor = target.ForeColor;
                     origBackColor = target.BackColor;
                     target.ForeColor = Color.White;
                     target.BackColor = Color.DarkBlue;
-                    oldNode = target;
+                    highlightedNode = target;
                 }
             } else
                 UnHighlight();
         }
 
         private void UnHighlight() {
-            if (oldNode != null) {
-                oldNode.ForeColor = origForeColor;
-                oldNode.BackColor = origBackColor;
-                oldNode = null;
+            if (highlightedNode != null) {
+                highlightedNode.ForeColor = origForeColor;
+                highlightedNode.BackColor = origBackColor;
+                highlightedNode = null;
             }
         }
 

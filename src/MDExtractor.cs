@@ -179,7 +179,7 @@ namespace ZenroNo
 			return xmlOutAll.ToString();
 			}
 			
-		public string AsXML2
+		public string AsVerboseXML
 			{
 			get
 				{

@@ -38,7 +38,7 @@ namespace ZenroNo.Tests
             Assert.Equal("one;two", normal.SelectSingleNode("//directory[@name='IPTC']/tag[tagLabel='Keywords']/tagDescription").InnerText);
             Assert.Equal("Ann <Author>", normal.SelectSingleNode("//tag[tagLabel='Artist']/tagDescription").InnerText);
 
-            XmlDocument verbose = Parse(md.AsXML2);
+            XmlDocument verbose = Parse(md.AsVerboseXML);
             XmlNode keywords = verbose.SelectSingleNode("//directory[@class='com.drew.metadata.iptc.IptcDirectory']/tag[tagLabel='Keywords']");
             Assert.Equal("0x0219", keywords.Attributes["typeHex"].Value);
             Assert.Equal("one two", keywords.SelectSingleNode("tagValue").InnerText);
