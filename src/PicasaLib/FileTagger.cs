@@ -154,7 +154,6 @@ namespace ObroTor.PicasaLib
                         }
                         // Update percentage in case we use named facefinder maintag
                         newFace.Percentage = Math.Max(newFace.Percentage, overlap);
-                        break;
                     }
                 }
 

@@ -64,6 +64,7 @@ namespace ZenroNo.Tests
 
             // tagged again, a face of the same name and place is replaced, not added
             tagOpts.UserDefinedFaces = new TaggingFace[0];
+            int.TryParse(new Options()[Options.FaceAreaOverlapPercent], out tagOpts.FaceAreaOverlapPercent);
             Assert.True(Tag(entry, contacts, tagOpts));
             xmp.LoadFile(entry.Filename);
             Assert.Equal(3, xmp.Faces.Length);
