@@ -126,7 +126,7 @@ namespace ObroTor.PicasaLib
             fileOptionsList.Add(new OptionsForFile("Konica/Minolta", new string[] { "mrw" }));
             fileOptionsList.Add(new OptionsForFile("Nikon", new string[] { "nef", "nrw" }));
             fileOptionsList.Add(new OptionsForFile("Sony", new string[] { "arw", "sr2", "srf" }));
-            fileOptionsList.Add(new OptionsForFile("Pentax", new string[] { "raw", "rw2" }));
+            fileOptionsList.Add(new OptionsForFile("Panasonic", new string[] { "raw", "rw2" }));
 
             options.Clear();
             SetOption(Options.ExifToolPath, "<internal>");

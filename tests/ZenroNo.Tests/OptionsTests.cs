@@ -29,6 +29,12 @@ namespace ZenroNo.Tests
             Assert.True(read.FileOptionsForExtension(".CR3").UseXmpSidecar);
             Assert.Equal(new[] { "orf", "cr3" }, read.FileOptionsForExtension("orf").extensions);
             Assert.True(read.FileOptionsForExtension("jpg").IsDefault);
+
+            // the options as they come give every file type entry again
+            Assert.True(new Options().WriteToFile(ini));
+            Assert.True(read.ReadFromFile(ini));
+            Assert.Equal(new Options().OptionsForFile.Length, read.OptionsForFile.Length);
+            Assert.Equal(new[] { "raw", "rw2" }, read.FileOptionsForExtension("rw2").extensions);
         }
 
         [Fact]
