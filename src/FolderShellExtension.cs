@@ -17,6 +17,7 @@ namespace ZenroNo
                     return false;
                 }
                 string command = (string)RegKeyCmd.GetValue("");
+                RegKeyCmd.Close();
                 if (command.Length <= 0)
                 {
                     return false;
@@ -53,6 +54,9 @@ namespace ZenroNo
                 RegistryKey RegKeyCmd = RegKeyMenu.OpenSubKey("command", true);
                 if (RegKeyCmd == null) RegKeyCmd = RegKeyMenu.CreateSubKey("command");
                 if (RegKeyCmd != null) RegKeyCmd.SetValue("", command);	// what to run
+                if (RegKeyCmd != null) RegKeyCmd.Close();
+                RegKeyMenu.Close();
+                RegKeyShell.Close();
                 RegKeyClasses.Close();
             }
             catch
@@ -76,6 +80,7 @@ namespace ZenroNo
                     catch (Exception)
                     {
                     }
+                    RegKeyShell.Close();
                 }
                 RegKeyClasses.Close();
             }

@@ -151,7 +151,7 @@ namespace ZenroNo
 				ofdExifTool.FilterIndex = 0;
 				ofdExifTool.Multiselect = false;
 				ofdExifTool.RestoreDirectory = true;
-				ofdExifTool.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyComputer);
+				ofdExifTool.InitialDirectory = "::{20D04FE0-3AEA-1069-A2D8-08002B30309D}";	// the virtual "My Computer" folder, which has no path
 			}
 
 			DialogResult dr = ofdExifTool.ShowDialog(this);

@@ -85,8 +85,10 @@ namespace ZenroNo {
 			// Create BufferedGraphicsContext and ManagedBackBuffer.
 			this.GraphicManager = BufferedGraphicsManager.Current;
 			this.GraphicManager.MaximumBuffer = new Size ( Width + 1, Height + 1 );
-			this.ManagedBackBuffer = GraphicManager.Allocate ( this.CreateGraphics ( ),
-						  this.ClientRectangle );
+			using ( Graphics targetGraphics = this.CreateGraphics ( ) ) {
+				this.ManagedBackBuffer = GraphicManager.Allocate ( targetGraphics,
+							  this.ClientRectangle );
+			}
 
 			this.Size = new Size ( 200, 200 );
 
@@ -98,7 +100,6 @@ namespace ZenroNo {
 		// This PictureBox control's custom constructor
 		public PicBox ( IContainer container ) : this ( ) {
 			container.Add ( this );
-			InitializeComponent ( );
 		}
 
 		// Called at application exit - provides one last chance for this
@@ -164,8 +165,10 @@ namespace ZenroNo {
 				ManagedBackBuffer.Dispose ( );
 			}
 			this.GraphicManager.MaximumBuffer = new Size ( this.Width + 1, this.Height + 1 );
-			this.ManagedBackBuffer = GraphicManager.Allocate ( this.CreateGraphics ( ),
-											this.ClientRectangle );
+			using ( Graphics targetGraphics = this.CreateGraphics ( ) ) {
+				this.ManagedBackBuffer = GraphicManager.Allocate ( targetGraphics,
+												this.ClientRectangle );
+			}
 
 			// Redraw.
 			GenerateResizedImage ( );
@@ -889,7 +892,9 @@ namespace ZenroNo {
 			using ( GraphicsPath roundedBox = RoundedRectangle.Create ( frameRect, faceLabelRadius ) ) {
 				using ( SolidBrush whitish = new SolidBrush ( Color.FromArgb ( faceLabelAlpha, 255, 255, 255 ) ) ) {
 					using ( Pen penBlack = new Pen ( faceLabelFrameColor, faceLabelFrameThickness ) ) {
-						g.FillRegion ( whitish, new Region ( roundedBox ) );
+						using ( Region whitishRegion = new Region ( roundedBox ) ) {
+							g.FillRegion ( whitish, whitishRegion );
+						}
 						g.DrawPath ( penBlack, roundedBox );
 					}
 				}
@@ -937,6 +942,7 @@ namespace ZenroNo {
 			set {
 				origImage = value;
 				GenerateResizedImage ( );
+				Invalidate ( );
 
 				if ( ImageChanged != null ) {
 					ImageChanged ( this, new EventArgs ( ) );
@@ -977,7 +983,7 @@ namespace ZenroNo {
 		// Controls wether all faces are shown when hover one face.
 		private bool showAllFacesOnHover;
 
-		[DefaultValue ( typeof ( bool ), "true" )]
+		[DefaultValue ( typeof ( bool ), "false" )]
 		[Category ( "Appearance" )]
 		[Description ( "Controls wether all faces are shown when hover one face." )]
 		[Browsable ( true )]

@@ -789,6 +789,11 @@ namespace ObroTor.PicasaLib
                 {
                     exifFilename = CreateExiftoolArgFile(taggerState.cmdArgsCommon, taggerState.cmdArgsPre);
                     exifFilename2 = CreateExiftoolArgFile(taggerState.cmdArgsCommon, taggerState.cmdArgsPost);
+                    if ((taggerState.cmdArgsPre.Count > 0 && string.IsNullOrEmpty(exifFilename)) || (taggerState.cmdArgsPost.Count > 0 && string.IsNullOrEmpty(exifFilename2)))
+                    {
+                        Log(LoggerEventReason.Error, "Can't write the exiftool argument file for {0}", filename);
+                        return false;
+                    }
 
                     string parameters;
                     if (string.IsNullOrEmpty(exifFilename))

@@ -402,6 +402,7 @@ namespace ObroTor.PicasaLib
                 foreach (HkwNode hsyn in hkwNode.ChildSynonyms()) {
                     if (!exists.Contains(hsyn.Name)) {
                         hierarchyCloud.Add(hsyn);
+                        exists.Add(hsyn.Name);
                     }
                 }
             }

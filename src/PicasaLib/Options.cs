@@ -390,10 +390,11 @@ namespace ObroTor.PicasaLib
             {
                 return false;
             }
+            XmlTextWriter writer = null;
             try
             {
                 // get a TextWriter for the ZenroNo.ini
-                XmlTextWriter writer = new XmlTextWriter(filePath, Encoding.UTF8);
+                writer = new XmlTextWriter(filePath, Encoding.UTF8);
                 writer.Formatting = Formatting.Indented;
                 writer.Indentation = 4;
                 writer.WriteStartDocument(true);
@@ -442,6 +443,16 @@ namespace ObroTor.PicasaLib
             }
             catch
             {
+                if (writer != null)
+                {
+                    try
+                    {
+                        writer.Close();
+                    }
+                    catch
+                    {
+                    }
+                }
                 return false;
             }
             SetNeedSaving(false, true);

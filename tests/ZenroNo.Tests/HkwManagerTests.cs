@@ -12,7 +12,7 @@ namespace ZenroNo.Tests
         {
             string folder = TestData.PicasaFolder();
             string other = Path.Combine(folder, "more.txt");
-            File.WriteAllText(other, "[People]\n  Friends\n    Eve\n  Family\n    Bob\n");
+            File.WriteAllText(other, "[People]\n  Friends\n    Eve\n  Family\n    Bob\n      {Family}\n");
 
             HkwManager hkw = new HkwManager();
             Assert.True(hkw.LoadFile(Path.Combine(folder, "keywords.txt")));
@@ -25,13 +25,15 @@ namespace ZenroNo.Tests
             Assert.Equal(new[] { "Unknown" }, hkw.KeywordPathsStrings("Unknown", true, "/"));
             Assert.Equal(new[] { "Caro", "Carol Jones", "Family" }, hkw.KeywordCloudStrings("Carol Jones", false));
             Assert.Contains("People", hkw.KeywordCloudStrings("Carol Jones", true));
-            Assert.Equal(new[] { "Caro" }, hkw.AllSynonyms());
+            Assert.Equal(new[] { "Caro", "Family" }, hkw.AllSynonyms());
+            // a synonym named as an ancestor is in the cloud once
+            Assert.Equal(2, hkw.RootNode.FindNodes("Bob")[0].KeywordCloud().Length);
 
             string saved = Path.Combine(folder, "saved.txt");
             Assert.True(hkw.SaveAs(saved));
             Assert.Equal(saved, hkw.Filename);
             Assert.Equal(
-                "[People]\n\tFamily\n\t\tAlice Smith\n\t\tBob\n\t\tCarol Jones\n\t\t\t{Caro}\n\tFriends\n\t\tEve\n",
+                "[People]\n\tFamily\n\t\tAlice Smith\n\t\tBob\n\t\t\t{Family}\n\t\tCarol Jones\n\t\t\t{Caro}\n\tFriends\n\t\tEve\n",
                 File.ReadAllText(saved).Replace("\r\n", "\n"));
 
             HkwManager reloaded = new HkwManager();

@@ -279,6 +279,12 @@ namespace ZenroNo.Tests
                 Assert.Equal("Carl", Assert.Single(picBox.AllFaces).Name);
                 form.ClientSize = new Size(300, 200);
                 Assert.Same(image, picBox.Image);
+
+                // a picture given to the shown control is painted
+                bool invalidated = false;
+                picBox.Invalidated += delegate { invalidated = true; };
+                picBox.Image = image;
+                Assert.True(invalidated);
             }
         }
 
